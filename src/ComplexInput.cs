@@ -101,7 +101,7 @@ namespace Common.Complex
                     {
                         this.label1.Visible = false;
                         // String rows hide the label and let the input span the full width.
-                        this.panel1.Location = new Point(0, 1);
+                        this.panel1.Location = new Point(0, this.Index == 0 ? 0 : 1);
                         this.panel1.Width = this.Width;
                         this.BackColor = InputConf.BorderColorString;
                     }
