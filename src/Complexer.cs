@@ -75,7 +75,6 @@ namespace Common.Complex
         public void Load(List<ComplexEntryItem> data)
         {
             this.Clear();
-            List<ComplexItem> items;
             this.Data = data;
             this.Data?.ForEach(x =>
             {
@@ -87,7 +86,7 @@ namespace Common.Complex
             });
             // Docked Top controls stack with the last added on top, so the list is reversed to
             // show rows in data order.
-            items = new List<ComplexItem>(Items);
+            var items = new List<ComplexItem>(Items);
             items.Reverse();
             this.Controls.AddRange(items.ToArray());
         }
